@@ -1,0 +1,4 @@
+/// <summary>
+/// Takes nothing and returns nothing; invoking it while null throws.
+/// </summary>
+public delegate void ShowNoMoreMoveCompleteCallBack();

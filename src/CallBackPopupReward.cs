@@ -1,0 +1,4 @@
+/// <summary>
+/// No arguments or result; invoke through ?.Invoke when possibly null.
+/// </summary>
+public delegate void OnAdsVideoIgnoreReward();
