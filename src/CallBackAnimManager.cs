@@ -6,3 +6,7 @@ public delegate void ScoreTextChangeDoneCallBack();
 public delegate void FillCompleteCallBack();
 
 public delegate void ExecuteCallBack();
+
+public delegate void FadeCallBackFucntion();
+
+public delegate void MoveCallBackFucntion();

@@ -2,3 +2,7 @@
 /// No arguments or result; invoke through ?.Invoke when possibly null.
 /// </summary>
 public delegate void OnAdsVideoIgnoreReward();
+
+public delegate void OnAdsVideoReward();
+
+public delegate void OnAdsInterstitial();

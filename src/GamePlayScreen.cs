@@ -84,8 +84,9 @@ public class GamePlayScreen : BaseScreen
     /// </summary>
     public void UpdateScore()
     {
-        this.scoreText.gameObject.GetComponent<TextChangeEffect>().DoSlidingText(this.preScore, Manager.Map.CurScore, Common.TEXT_CHANGE_TIME, null);
+        this.scoreText.gameObject.GetComponent<ScoreTextChangeEffect>().DoSlidingText(this.preScore, Manager.Map.CurScore, Common.TEXT_CHANGE_TIME, null);
         this.preScore = Manager.Map.CurScore;
+        Save();
         this.animator.SetTrigger("GetScore");
         // Strictly greater, so tying the best score does not count as a new best.
         if (Manager.Map.CurScore > Manager.Map.CurBestScore)

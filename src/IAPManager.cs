@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using MiniJSON;
 
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 
 
 public class IAPManager : MonoBehaviour , IStoreListener

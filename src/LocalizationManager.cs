@@ -3,48 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 
-public enum STRING_ID
-{
-  MAIN_GUIDE,
-  MAIN_GUIDE_CONTINUE,
-  MAIN_BEST_LV,
-  LEVEL_TITLE,
-  RESTART,
-  GUIDE_PLAY,
-  GUIDE_RETRY,
-  GUIDE_NEXT_LEVEL,
-  GUIDE_GAME_OVER_PRE_GAME,
-  GUIDE_RESTART,
-  TITLE_TARGET,
-  TITLE_RESULT,
-  TITLE_RESULT_FAIL,
-  TITLE_RESULT_GOOD,
-  TITLE_RESULT_AWESOME,
-  TITLE_RESULT_PERFECT,
-  TITLE_RESULT_GAME_OVER,
-  TITLE_RESULT_CONGAT,
-  TARGET1_DONE_ALL,
-  DEGREE,
-  FAIL,
-  FORWARD,
-  REVERT,
-  PAUSE_HOME,
-  PAUSE_RESUME,
-  PAUSE_REMOVE_ADS,
-  PAUSE_BUY_TRY,
-  REVIEW_TITLE,
-  REVIEW_CONTENT,
-  REVIEW_GUIDE,
-  NOTI_TITLE,
-  NOTI_CONTENT,
-  WARNING_GOLD,
-  WARNING_CONNECT,
-  START_WITH_LV5,
-  START_WITH_LV10,
-  RESTART_WITH_LV5,
-  RESTART_WITH_LV10
-}
-
 /// <summary>
 /// Holds the on-screen phrases for one language, chosen once in Init, and the font to draw them
 /// with. Other code should check IsInited before calling GetString, because stringMap is null until

@@ -207,7 +207,7 @@ public class MainMenuScreen : BaseScreen
     {
         Manager.Firebase.LogEvent(Common.FIREBASE_LOG_CLICK_REMOVE_ADS);
         Manager.Sound.PlaySound(Common.SOUND_ITEM.TOUCH);
-        Manager.IAP.BuyAsset(Common.ITEM_TYPE.NO_ADS);
+        Manager.IAP.BuyAsset(Common.ITEM_TYPE.REMOVE_ADS);
     }
 
     private void OnRefundBtClick()

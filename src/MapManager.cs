@@ -354,27 +354,27 @@ public class MapManager : MonoBehaviour
         // Clearing the flag stops the next Init from restoring a finished run.
         PlayerPrefs.SetInt(Common.PREF_IS_PLAYING, 0);
         gameOverCount++;
-        // On the third game over of the session, while not yet reviewed, the review state is
-        // called, and the best-score and leaderboard step is not run on that call.
+        if (curScore > curBestScore)
+        {
+            Manager.UI.gameOverScreen.PreBestScore = curBestScore;
+            Manager.UI.gameOverScreen.IsNewBest = true;
+            curBestScore = curScore;
+            PlayerPrefs.SetInt(Common.PREF_CUR_BEST_SCORE_KEY, curBestScore);
+            Manager.PlayGame.PutScoreToLeaderBoard(curBestScore);
+        }
+        else
+        {
+            Manager.UI.gameOverScreen.PreBestScore = curBestScore;
+            Manager.UI.gameOverScreen.IsNewBest = false;
+        }
+        // The best-score step runs on every game over. On the third one of the session, while not
+        // yet reviewed, the review state comes before the game-over screen.
         if(!Manager.Game.IsReviewed && gameOverCount == 3)
         {
             Manager.Game.CallState(typeof(ReviewState));
         }
         else
         {
-            if (curScore > curBestScore)
-            {
-                Manager.UI.gameOverScreen.PreBestScore = curBestScore;
-                Manager.UI.gameOverScreen.IsNewBest = true;
-                curBestScore = curScore;
-                PlayerPrefs.SetInt(Common.PREF_CUR_BEST_SCORE_KEY, curBestScore);
-                Manager.PlayGame.PutScoreToLeaderBoard(curBestScore);
-            }
-            else
-            {
-                Manager.UI.gameOverScreen.PreBestScore = curBestScore;
-                Manager.UI.gameOverScreen.IsNewBest = false;
-            }
             Manager.Game.CallState(typeof(GameOverState));
         }
         

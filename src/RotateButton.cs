@@ -58,6 +58,7 @@ public class RotateButton : MonoBehaviour
         watchVideoBt.SetActive(false);
         CheckRotateActive();
         CheckVideoBt();
+        Save();
     }
 
     /// <summary>

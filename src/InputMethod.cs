@@ -1,0 +1,6 @@
+public enum InputMethod
+{
+  KeyboardInput,
+  MouseInput,
+  TouchInput,
+}
