@@ -102,7 +102,7 @@ public class Host
         if (scene.crossAds.gameObject.activeInHierarchy) s.AppendLine("screen crossAds: image " + scene.crossAds.adsImg.sprite?.texture?.width + "x" + scene.crossAds.adsImg.sprite?.texture?.height);
         AudioSource music = Manager.Sound.audioSourceMusic;
         s.AppendLine("music: " + (music.isPlaying ? music.isPaused ? "paused" : "playing" : "off") + ", sounds " + (Manager.Sound.MuteSound ? "off" : "on")
-            + ", banner " + (Manager.ADS.IsBannerShow() ? "shown" : "none"));
+            + ", banner " + (GoogleMobileAds.Api.BannerView.Showing != null ? "shown" : "none"));
         s.AppendLine("buttons: " + string.Join(" ", Clickable().Select(p => p.Key)));
         if (scene.map.map.position.y > -1f)
         {

@@ -41,7 +41,8 @@ namespace GoogleMobileAds.Api
     {
         readonly string unitId;
         public event EventHandler<EventArgs> OnAdLoaded;
-        public bool IsShown { get; private set; }
+        /// <summary>The banner on screen, null when none is.</summary>
+        public static BannerView Showing { get; internal set; }
 
         public BannerView(string unitId, AdSize size, AdPosition position)
         {
@@ -50,14 +51,14 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            IsShown = true;
+            Showing = this;
             Debug.Log("[ads] banner shown " + unitId);
             OnAdLoaded?.Invoke(this, EventArgs.Empty);
         }
 
         public void Hide()
         {
-            IsShown = false;
+            if (Showing == this) Showing = null;
             Debug.Log("[ads] banner hidden");
         }
     }
@@ -95,7 +96,11 @@ namespace GoogleMobileAds.Api
 
         static RewardBasedVideoAd()
         {
-            PlayerLoop.Cleared += () => instance = null;
+            PlayerLoop.Cleared += () =>
+            {
+                instance = null;
+                BannerView.Showing = null;
+            };
         }
 
         public static RewardBasedVideoAd Instance => instance ??= new RewardBasedVideoAd();
