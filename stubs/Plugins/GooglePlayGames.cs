@@ -13,15 +13,17 @@ namespace GooglePlayGames
     {
         public static bool DebugLogEnabled;
         public static bool SignInAvailable = true;
-        public static string PlayerName = Environment.GetEnvironmentVariable("USER") ?? "Player";
+        public static string PlayerName;
         public static readonly Dictionary<string, long> board = new Dictionary<string, long>();
 
         static PlayGamesPlatform()
         {
+            PlayerName = Environment.GetEnvironmentVariable("USER") ?? "Player";
             PlayerLoop.Cleared += () =>
             {
                 board.Clear();
                 SignInAvailable = true;
+                PlayerName = Environment.GetEnvironmentVariable("USER") ?? "Player";
                 Social.Active = null;
             };
         }

@@ -335,6 +335,8 @@ namespace UnityEngine
                     object value = f.GetValue(target);
                     if (value is Object o && map.TryGetValue(o, out Object mapped))
                         f.SetValue(target, mapped);
+                    else if (value is Events.UnityEvent e)
+                        f.SetValue(target, e.Copy());
                     else if (value is Object[] array)
                     {
                         var copy = (Object[])array.Clone();

@@ -9,10 +9,18 @@ namespace UnityEngine.Events
 
     public class UnityEvent
     {
-        readonly List<UnityAction> listeners = new List<UnityAction>();
+        List<UnityAction> listeners = new List<UnityAction>();
         public int listenerCount => listeners.Count;
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void RemoveAllListeners() => listeners.Clear();
+
+        /// <summary>A copy with its own listener list, as each instantiated button has.</summary>
+        internal UnityEvent Copy()
+        {
+            var copy = (UnityEvent)MemberwiseClone();
+            copy.listeners = new List<UnityAction>(listeners);
+            return copy;
+        }
 
         public void Invoke()
         {
