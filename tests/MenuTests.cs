@@ -332,8 +332,9 @@ public class MenuTests : GameTest
     [Fact]
     public void RemindersCarryThePlayersName()
     {
+        host = Host.Start();
         PlayGamesPlatform.PlayerName = "Ana";
-        Start();
+        host.Run(3);
         Assert.EndsWith(", Ana", NotificationManager.scheduled[696969].notification.content);
         Assert.Equal(Common.TWO_DAY_MILISECOND, NotificationManager.scheduled[686868].interval);
         Assert.False(NotificationManager.scheduled.ContainsKey(929292));
