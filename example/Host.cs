@@ -99,6 +99,9 @@ public class Host
                 .Select(t => t.name + "=\"" + t.text + "\"");
             s.AppendLine("screen " + screen.Key + ": " + string.Join(" ", texts));
         }
+        SliceScreen gallery = scene.ui.sliceScreen;
+        if (gallery.GetComponent<Canvas>().enabled)
+            s.AppendLine("gallery: selected " + gallery.CurSelectID + ", thumb " + gallery.thumb.sprite?.name + (gallery.usedMark.enabled ? ", in use" : ""));
         if (scene.crossAds.gameObject.activeInHierarchy) s.AppendLine("screen crossAds: image " + scene.crossAds.adsImg.sprite?.texture?.width + "x" + scene.crossAds.adsImg.sprite?.texture?.height);
         AudioSource music = Manager.Sound.audioSourceMusic;
         s.AppendLine("music: " + (music.isPlaying ? music.isPaused ? "paused" : "playing" : "off") + ", sounds " + (Manager.Sound.MuteSound ? "off" : "on")
@@ -113,7 +116,7 @@ public class Host
             s.AppendLine("rotate: " + rotate.RotateCount + " charges, progress " + rotate.getOneMoreProgressImg.fillAmount.ToString("0.##")
                 + (rotate.IsGuideActive ? ", guide" : "") + (bar.gameObject.activeInHierarchy ? "; gift bar " + (bar.progressBar.GetComponent<RectTransform>().sizeDelta.x / 558f).ToString("0.##") : ""));
         }
-        if (scene.warning.warningMsg.text != "") s.AppendLine("warning: " + scene.warning.warningMsg.text);
+        if (scene.warningShown) s.AppendLine("warning: " + scene.warning.warningMsg.text);
         return s.ToString().TrimEnd();
     }
 

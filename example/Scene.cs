@@ -28,6 +28,7 @@ public class Scene
     public BaseController[] bases;
     public CrossAdsPanel crossAds;
     public WarningMessage warning;
+    public bool warningShown;
 
     public static Scene Build()
     {
@@ -218,6 +219,7 @@ public class Scene
         gallery.usedBtBaseImg = Img(go, "UsedBtBase");
         gallery.usedBtImg = Img(go, "UsedBt");
         gallery.unlockInformTx = Text(go, "unlockInform");
+        gallery.unlockInformTx.text = "Open gifts to unlock";
         gallery.indexText = Text(go, "index");
         gallery.thumb = Img(go, "Thumb");
         gallery.usedMark = Img(go, "UsedMark");
@@ -277,7 +279,12 @@ public class Scene
         warning = ui.warningMessage = Add<WarningMessage>(canvas, "Warning");
         warning.warningMsg = Text(warning.gameObject, "warning");
         var animator = warning.warningMsg.gameObject.AddComponent<Animator>();
-        animator.AddEvent("Show", null, 1.0f, () => warning.gameObject.SendMessage("ShowAniComplete"));
+        animator.AddEvent("Show", null, 0, () => warningShown = true);
+        animator.AddEvent("Show", null, 1.0f, () =>
+        {
+            warningShown = false;
+            warning.gameObject.SendMessage("ShowAniComplete");
+        });
     }
 
     void BuildCrossAds(GameObject canvas)
