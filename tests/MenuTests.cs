@@ -277,7 +277,7 @@ public class MenuTests : GameTest
         for (int i = 0; i < 180; i++)
         {
             host.Run(Host.FrameTime);
-            if (i > 10 && i < 40) Thread.Sleep(20);
+            if (i > 10 && i < 60) Thread.Sleep(20);
         }
     }
 

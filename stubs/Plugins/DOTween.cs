@@ -57,8 +57,6 @@ namespace DG.Tweening
             PlayerLoop.Cleared += tweens.Clear;
         }
 
-        public static int PlayingTweens => tweens.Count;
-
         internal static Tweener To(Func<Vector3> getter, Action<Vector3> setter, Vector3 to, float duration)
         {
             var tween = new Tweener { getter = getter, setter = setter, to = to, duration = duration };

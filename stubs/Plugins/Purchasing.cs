@@ -16,7 +16,6 @@ namespace UnityEngine.Purchasing
     {
         public string id;
         public string storeSpecificId;
-        public ProductType type;
     }
 
     public class ProductMetadata
@@ -32,7 +31,7 @@ namespace UnityEngine.Purchasing
 
         public Product(string id, ProductType type)
         {
-            definition = new ProductDefinition { id = id, storeSpecificId = id, type = type };
+            definition = new ProductDefinition { id = id, storeSpecificId = id };
         }
     }
 

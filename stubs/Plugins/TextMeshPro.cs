@@ -8,7 +8,5 @@ namespace TMPro
     public class TextMeshProUGUI : Behaviour
     {
         public string text = "";
-        public TMP_FontAsset font;
-        public Color color = Color.white;
     }
 }

@@ -92,7 +92,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         public void SetFloat(string property, float value) => floats[property] = value;
-        public float GetFloat(string property) => floats.TryGetValue(property, out float v) ? v : 0f;
     }
 
     public class SpriteRenderer : Behaviour

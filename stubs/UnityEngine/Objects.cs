@@ -119,10 +119,9 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T));
         }
 
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName)
         {
-            foreach (Component c in components.ToArray())
-                PlayerLoop.Send(c, methodName, value == null ? null : new[] { value });
+            foreach (Component c in components.ToArray()) PlayerLoop.Send(c, methodName);
         }
     }
 
@@ -188,7 +187,7 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTransform;
         readonly List<Transform> children = new List<Transform>();
@@ -204,7 +203,6 @@ namespace UnityEngine
 
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
-        public Transform root => parentTransform == null ? this : parentTransform.root;
 
         /// <summary>World position is the parent's plus the local one; no rotation or scale is applied.</summary>
         public Vector3 position
@@ -250,8 +248,6 @@ namespace UnityEngine
             }
             return t;
         }
-
-        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         internal Transform CopyLocal(Transform into)
         {

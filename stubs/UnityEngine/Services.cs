@@ -14,7 +14,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
         public static void LogError(object message) => Console.WriteLine("Error: " + message);
         public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
     }
@@ -135,7 +134,6 @@ namespace UnityEngine
     {
         public int fingerId;
         public TouchPhase phase;
-        public Vector2 position;
     }
 
     /// <summary>The host presses and releases; a press or release counts for the next frame only.</summary>
