@@ -47,7 +47,7 @@ public class ResourceManager : MonoBehaviour
         scoreImageList[4] = Resources.Load<Sprite>("Sprites/GameObject/Scores/4");
         scoreImageList[5] = Resources.Load<Sprite>("Sprites/GameObject/Scores/5");
         scoreImageList[6] = Resources.Load<Sprite>("Sprites/GameObject/Scores/6");
-        scoreImageList[8] = Resources.Load<Sprite>("Sprites/GameObject/Scores/7");
+        scoreImageList[8] = Resources.Load<Sprite>("Sprites/GameObject/Scores/8");
         scoreImageList[10] = Resources.Load<Sprite>("Sprites/GameObject/Scores/10");
 
         clearImage = Resources.Load<Sprite>("Sprites/GameObject/Scores/Clear");

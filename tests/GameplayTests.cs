@@ -59,6 +59,7 @@ public class GameplayTests : GameTest
         Assert.Equal("75", Scene.ui.gamePlayScreen.scoreText.text);
         Assert.Equal(1f / Common.BASE_DONE_FOR_ROTATE, Scene.ui.gamePlayScreen.rotateBt.getOneMoreProgressImg.fillAmount, 3);
         Assert.Equal(0, Scene.bases[0].holder.transform.childCount);
+        Assert.Equal("Sprites/GameObject/Scores/8", Scene.bases[2].pointOb.GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]
