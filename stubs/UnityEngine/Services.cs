@@ -191,13 +191,11 @@ namespace UnityEngine
     {
         public static Color color = Color.white;
         public static int depth;
-        /// <summary>The last texture drawn this session and the colour it was drawn with.</summary>
-        public static Texture lastTexture;
+        /// <summary>The colour the last texture was drawn with.</summary>
         public static Color lastColor;
 
         public static void DrawTexture(Rect position, Texture image)
         {
-            lastTexture = image;
             lastColor = color;
         }
     }
@@ -208,7 +206,6 @@ namespace UnityEngine
         readonly Task task;
         public string error { get; private set; }
         public byte[] bytes { get; private set; } = new byte[0];
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
         public bool isDone => task.IsCompleted;
 
         public WWW(string url)
