@@ -66,6 +66,8 @@ public class Host
         IPointerDownHandler target = name == "spawner" ? scene.spawner
             : int.TryParse(name.Replace("base", "").Trim(), out int i) && i >= 0 && i < scene.bases.Length ? scene.bases[i] : null;
         if (target == null) return "no world object " + name + " (spawner, base 0-" + (scene.bases.Length - 1) + ")";
+        Vector3 seen = Camera.main.WorldToScreenPoint(((Component)target).transform.position);
+        if (seen.x < 0 || seen.x > Screen.width || seen.y < 0 || seen.y > Screen.height) return "the tap on " + name + " went nowhere";
         PlayerLoop.Guard(() => target.OnPointerDown(new PointerEventData(EventSystem.current)));
         return "";
     }

@@ -29,7 +29,10 @@ public class StartTests : GameTest
     [Fact]
     public void PlayShowsTheBoardWithTheTutorialPieces()
     {
-        Play();
+        Start();
+        Assert.Equal("the tap on base 0 went nowhere", host.Tap("base 0"));
+        Click("menu/play");
+        Run(1);
         Assert.Equal("GamePlayState", State);
         Assert.Equal(0f, Scene.map.map.position.y);
         Assert.True(Scene.ui.gamePlayScreen.GetComponent<Canvas>().enabled);
