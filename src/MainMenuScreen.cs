@@ -220,6 +220,9 @@ public class MainMenuScreen : BaseScreen
     private void OnMusicBtClick()
     {
         Manager.Sound.SetMuteMusic(!Manager.Sound.IsMuteMusic);
+        // Sound effects follow the music toggle. This runs before the branch, so the unmute click
+        // already sounds.
+        Manager.Sound.MuteSound = Manager.Sound.IsMuteMusic;
         if (Manager.Sound.IsMuteMusic)
         {
             Manager.Firebase.LogEvent(Common.FIREBASE_LOG_CLICK_MUSIC_OFF);
@@ -231,10 +234,6 @@ public class MainMenuScreen : BaseScreen
             Manager.Sound.PlaySound(Common.SOUND_ITEM.TOUCH);
             musicBt.gameObject.GetComponent<Image>().sprite = Manager.Resource.musicOff;
         }
-
-        // Sound effects follow the music toggle. This runs after the toggle, so both mute flags
-        // end equal.
-        Manager.Sound.MuteSound = Manager.Sound.IsMuteMusic;
     }
 
     /// <summary>

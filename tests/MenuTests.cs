@@ -168,7 +168,10 @@ public class MenuTests : GameTest
         Click("pause/home");
         Run(0.5f);
 
+        played = Manager.Sound.audioSourceSound.played.Count;
         Click("menu/music");
+        Assert.Equal(played + 1, Manager.Sound.audioSourceSound.played.Count);
+        Assert.Equal("TOUCH_SOUND", Manager.Sound.audioSourceSound.played[0].name);
         Assert.True(Manager.Sound.audioSourceMusic.isPlaying);
         Assert.False(Manager.Sound.MuteSound);
         Assert.Equal(Manager.Resource.musicOff, Scene.buttons["menu/music"].GetComponent<UnityEngine.UI.Image>().sprite);
