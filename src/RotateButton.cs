@@ -56,6 +56,8 @@ public class RotateButton : MonoBehaviour
         getOneMoreProgressImg.fillAmount = 0;
         numberRotateTx.text = rotateCount.ToString();
         watchVideoBt.SetActive(false);
+        Manager.UI.gamePlayScreen.SetRotateGuideState(ROTATE_GUIDE.NONE);
+        isActiveGuide = false;
         CheckRotateActive();
         CheckVideoBt();
         Save();
