@@ -107,6 +107,7 @@ public class GameOverScreen : BaseScreen
     {
         Manager.Firebase.LogEvent(Common.FIREBASE_LOG_CLICK_HOME);
         Manager.Sound.PlaySound(Common.SOUND_ITEM.TOUCH);
+        Manager.Map.Restart();
         Manager.Game.CallState(typeof(MainMenuState));
     }
 

@@ -133,6 +133,18 @@ public class GameplayTests : GameTest
         Click("play/rotate");
         Assert.Equal("No more rotation", Scene.warning.warningMsg.text);
         Assert.Equal(0, rotate.RotateCount);
+
+        // A restart while the guide shows starts the new run without it.
+        SaveRun(new[] { 1, 1, 1, 1, 1 }, 0b000011, 0b000011, 0, 1);
+        Play();
+        Click("play/pause");
+        Run(0.5f);
+        Click("pause/restart");
+        Run(0.1f);
+        Assert.False(Scene.ui.gamePlayScreen.rotateBt.IsGuideActive);
+        Assert.Equal(0, Scene.ui.gamePlayScreen.animator.GetInteger("Guide"));
+        Assert.Equal("", host.Tap("spawner"));
+        Assert.Equal("Put slice below", Scene.warning.warningMsg.text);
     }
 
     [Fact]
@@ -221,10 +233,17 @@ public class GameplayTests : GameTest
         Assert.Equal(0, Manager.Map.CurScore);
         Assert.All(Board, flag => Assert.Equal(0, flag));
 
+        Tap(0);
         Manager.Map.GameOver();
         Run(0.1f);
         Click("gameOver/home");
         Assert.Equal("MainMenuState", State);
+        Run(0.5f);
+        Click("menu/play");
+        Run(1);
+        Assert.Equal(0, Manager.Map.CurScore);
+        Assert.All(Board, flag => Assert.Equal(0, flag));
+        Assert.Equal(2, log.ToString().Split("interstitial shown").Length);
     }
 
     [Fact]
