@@ -34,7 +34,7 @@ public class AdsManager : MonoBehaviour
         {
             return false;
         }
-        if ((!interstitial.IsLoaded()) && (!Manager.Game.IsRemoveAds))
+        if ((!Manager.Game.IsRemoveAds) && (!interstitial.IsLoaded()))
         {
             return false;
         }
@@ -92,6 +92,10 @@ public class AdsManager : MonoBehaviour
         // Create a smart banner at the bottom of the screen.
 		string bannerID = Common.ADMOD_BANNER_ID;
 
+        if (this.bannerView != null)
+        {
+            this.bannerView.Destroy();
+        }
         this.bannerView = new BannerView(bannerID, AdSize.SmartBanner, AdPosition.Bottom);
         this.bannerView.OnAdLoaded += this.HandleBannerLoaded;
 

@@ -210,6 +210,7 @@ public class MenuTests : GameTest
         Start();
         Assert.False(Scene.buttons["menu/removeAds"].gameObject.activeSelf);
         Assert.Null(BannerView.Showing);
+        Assert.True(Manager.ADS.IsAdReady());
     }
 
     [Fact]

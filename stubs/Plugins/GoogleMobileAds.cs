@@ -57,6 +57,12 @@ namespace GoogleMobileAds.Api
             if (Showing == this) Showing = null;
             Debug.Log("[ads] banner hidden");
         }
+
+        public void Destroy()
+        {
+            if (Showing == this) Showing = null;
+            Debug.Log("[ads] banner destroyed");
+        }
     }
 
     public class InterstitialAd
