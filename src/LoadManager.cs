@@ -84,6 +84,9 @@ public class LoadManager : MonoBehaviour {
             // without the file.
             System.IO.File.WriteAllBytes(Common.CROSS_ADS_IMG_FILE, www.bytes);
             isLoadAdsDone = true;
+            // The new version is saved only once its image is cached, so a failed download is
+            // retried at the next start.
+            PlayerPrefs.SetInt(Common.PREF_CROSS_ADS_VER, version);
         }
     }
 
@@ -94,7 +97,7 @@ public class LoadManager : MonoBehaviour {
         if (System.IO.File.Exists(Common.CROSS_ADS_FILE))
         {
             int lineCount = 0;
-            System.IO.StreamReader sr = new System.IO.StreamReader(Common.CROSS_ADS_FILE);
+            using System.IO.StreamReader sr = new System.IO.StreamReader(Common.CROSS_ADS_FILE);
             while (!sr.EndOfStream)
             {
                 string line = sr.ReadLine();
@@ -115,8 +118,6 @@ public class LoadManager : MonoBehaviour {
                     else
                     {
                         version = newVersion;
-                        // The new version is saved before the image downloads.
-                        PlayerPrefs.SetInt(Common.PREF_CROSS_ADS_VER, version);
                     }
                 }
                 //second line is image url

@@ -259,7 +259,8 @@ public class MenuTests : GameTest
                     while (reader.ReadLine() is string l && l != "") { }
                     Interlocked.Increment(ref requests);
                     byte[] body = path.EndsWith(".png") ? new Texture2D(64, 32).EncodeToPNG() : Encoding.UTF8.GetBytes(info);
-                    stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
+                    string status = path.Contains("missing") ? "404 Not Found" : "200 OK";
+                    stream.Write(Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n"));
                     stream.Write(body);
                 }
             }
@@ -316,7 +317,14 @@ public class MenuTests : GameTest
         Assert.True(Manager.Loader.IsCrossAdsLoader());
         Assert.Equal("http://store.example/app", Manager.Loader.CrossAdsStore);
 
-        server.info = "3\n\nhttp://store.example/app\n";
+        // A new version whose image fails to download is fetched again at the next start.
+        server.info = "3\nhttp://promo.example/missing.png\nhttp://store.example/new\n";
+        StartWithDownloads();
+        server.info = "3\nhttp://promo.example/b.png\nhttp://store.example/new\n";
+        StartWithDownloads();
+        Assert.Equal(7, server.requests);
+
+        server.info = "4\n\nhttp://store.example/app\n";
         StartWithDownloads();
         Assert.False(File.Exists(Common.CROSS_ADS_IMG_FILE));
         Assert.False(Scene.crossAds.gameObject.activeSelf);
