@@ -74,12 +74,18 @@ public class RotateButton : MonoBehaviour
 
     /// <summary>
     /// Missing keys read as 0, so a restore without a save gives zero charges. The fill is progress
-    /// / BASE_DONE_FOR_ROTATE; for example, 3 of 10 gives 0.3.
+    /// / BASE_DONE_FOR_ROTATE; for example, 3 of 10 gives 0.3. A full counter was saved during the
+    /// award tween, before its charge, so it is restored as that charge.
     /// </summary>
     public void Restore()
     {
         rotateCount = PlayerPrefs.GetInt(Common.PREF_CUR_ROTATION_KEY);
         countForRotation = PlayerPrefs.GetInt(Common.PREF_CUR_NEW_ROTATION_KEY);
+        if (countForRotation >= Common.BASE_DONE_FOR_ROTATE)
+        {
+            countForRotation = 0;
+            rotateCount++;
+        }
         getOneMoreProgressImg.fillAmount = (float) countForRotation / Common.BASE_DONE_FOR_ROTATE;
         numberRotateTx.text = rotateCount.ToString();
         CheckRotateActive();
@@ -88,7 +94,7 @@ public class RotateButton : MonoBehaviour
     /// <summary>
     /// The award fires only when the counter equals the threshold exactly. The charge is added and
     /// the counter reset only when the fly tween ends, about 0.7 s later. The Save below runs first
-    /// and stores the full counter.
+    /// and stores the full counter, which Restore turns into the charge.
     /// </summary>
     public void GetPoint()
     {

@@ -312,6 +312,13 @@ public class GameplayTests : GameTest
         Manager.Map.BaseComlete(20);
         Manager.Map.CheckStatus();
         Run(1);
+        // Quit while the charge earned by the completed bases is still on its way.
+        for (int i = 0; i < Common.BASE_DONE_FOR_ROTATE; i++)
+        {
+            Manager.Map.BaseComplete();
+            Run(0.3f);
+        }
+        int score = Manager.Map.CurScore;
         int[] board = Board;
         int piece = Scene.spawner.IdFlag, next = Scene.spawner.NextIdFlag;
 
@@ -321,9 +328,10 @@ public class GameplayTests : GameTest
         Assert.Equal(board, Board);
         Assert.Equal(piece, Scene.spawner.IdFlag);
         Assert.Equal(next, Scene.spawner.NextIdFlag);
-        Assert.Equal(20, Manager.Map.CurScore);
-        Assert.Equal("20", Scene.ui.gamePlayScreen.scoreText.text);
-        Assert.Equal(1, Scene.ui.gamePlayScreen.rotateBt.RotateCount);
+        Assert.Equal(score, Manager.Map.CurScore);
+        Assert.Equal(score.ToString(), Scene.ui.gamePlayScreen.scoreText.text);
+        Assert.Equal(2, Scene.ui.gamePlayScreen.rotateBt.RotateCount);
+        Assert.Equal(0f, Scene.ui.gamePlayScreen.rotateBt.getOneMoreProgressImg.fillAmount);
         Assert.Equal(3, Scene.bases[0].holder.transform.childCount);
     }
 
