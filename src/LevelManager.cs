@@ -182,9 +182,9 @@ public class LevelManager : MonoBehaviour
             case DIRECTOR_SPAWN.PHASE1:
                 spawnValue = GetSlicePattern(Phase1Slices[curIDPhase1]);
                 curIDPhase1++;
-                // The index advances after each spawn. PHASE1 switches to PHASE2 when the index
-                // reaches Count-1.
-                if(curIDPhase1 == Phase1Slices.Count -1)
+                // The index advances after each spawn. PHASE1 switches to PHASE2 once the last
+                // pattern in the list has spawned.
+                if(curIDPhase1 == Phase1Slices.Count)
                 {
                     curPhase = DIRECTOR_SPAWN.PHASE2;
                     Manager.Firebase.LogEvent(Common.FIREBASE_LOG_START_PHASE2);

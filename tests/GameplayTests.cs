@@ -82,7 +82,7 @@ public class GameplayTests : GameTest
     public void TheTutorialListGivesWayToPhaseTwo()
     {
         Play();
-        int[] expected = { 0b100001, 0b000110, 0b000011, 0b001100, 0b011100, 0b011000 };
+        int[] expected = { 0b100001, 0b000110, 0b000011, 0b001100, 0b011100, 0b011000, 0b110000 };
         foreach (int piece in expected) Assert.Equal(piece, Manager.Level.GetDirectorSlice());
         Assert.Equal(DIRECTOR_SPAWN.PHASE2, Manager.Level.curPhase);
     }
