@@ -62,7 +62,7 @@ public class MapManager : MonoBehaviour
 
         set
         {
-            isActiveRotate = false;
+            isActiveRotate = value;
         }
     }
     public bool IsSpawning
