@@ -58,10 +58,10 @@ public class GamePauseScreen : BaseScreen
         if (!this.isShow)
         {
             SetState(false, true);
+            // Music resumes only when the screen stays hidden, not when Show came again during
+            // hiding.
+            Manager.Sound.ResumeMusic();
         }
-        // Music resumes even when the check above keeps the screen visible, which happens when
-        // Show was called again during hiding.
-        Manager.Sound.ResumeMusic();
     }
 
     private void OnResumeBtClick()
