@@ -148,6 +148,7 @@ public class GameManager : MonoBehaviour {
             {
                 Manager.ADS.Init();
                 Manager.PlayGame.Init();
+                Manager.Loader.Init();
             }
         }
         else
