@@ -54,8 +54,12 @@ public class AdsManager : MonoBehaviour
 		string appId = Common.ADMOD_APP_ID;
         MobileAds.Initialize(appId);
         
-        //RewardVideo Callback;
+        //RewardVideo Callback; the video is one instance, so an Init after a reconnect takes the
+        //handlers off before adding them again.
         this.rewardBasedVideo = RewardBasedVideoAd.Instance;
+        this.rewardBasedVideo.OnAdRewarded -= this.HandleRewardBasedVideoRewarded;
+        this.rewardBasedVideo.OnAdClosed -= this.HandleRewardBasedVideoClosed;
+        this.rewardBasedVideo.OnAdLoaded -= this.HandleRewardBasedVideoLoaded;
         this.rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
         this.rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
         this.rewardBasedVideo.OnAdLoaded += this.HandleRewardBasedVideoLoaded;

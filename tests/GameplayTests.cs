@@ -183,6 +183,11 @@ public class GameplayTests : GameTest
         Assert.Equal("4", Scene.ui.continueScreen.videoPanel.countDownTx.text);
         Assert.True(SoundPlayed("WATCH_VIDEO_TIK_TOK_SOUND"));
 
+        // The connection drops and comes back, as a new run's check finds it, so the ads start again.
+        Application.internetReachability = NetworkReachability.NotReachable;
+        Manager.Game.FrequenceCheckInternet();
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Manager.Game.FrequenceCheckInternet();
         Click("continue/watch");
         Run(1);
         Assert.Equal("GamePlayState", State);
