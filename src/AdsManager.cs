@@ -51,8 +51,7 @@ public class AdsManager : MonoBehaviour
         isBannerShow = false;
         
         // Initialize the Google Mobile Ads SDK.
-		string appId = Common.ADMOD_APP_ID;
-        MobileAds.Initialize(appId);
+        MobileAds.Initialize(Common.ADMOD_APP_ID);
         
         //RewardVideo Callback; the video is one instance, so an Init after a reconnect takes the
         //handlers off before adding them again.
@@ -72,9 +71,8 @@ public class AdsManager : MonoBehaviour
 
     private AdRequest createAdRequest()
     {
-        AdRequest request = new AdRequest.Builder()
+        return new AdRequest.Builder()
             .Build();
-        return request;
     }
 
     public void RemoveAds()
@@ -93,20 +91,15 @@ public class AdsManager : MonoBehaviour
         {
             return;
         }
-        // Create a smart banner at the bottom of the screen.
-		string bannerID = Common.ADMOD_BANNER_ID;
-
         if (this.bannerView != null)
         {
             this.bannerView.Destroy();
         }
-        this.bannerView = new BannerView(bannerID, AdSize.SmartBanner, AdPosition.Bottom);
+        // Create a smart banner at the bottom of the screen.
+        this.bannerView = new BannerView(Common.ADMOD_BANNER_ID, AdSize.SmartBanner, AdPosition.Bottom);
         this.bannerView.OnAdLoaded += this.HandleBannerLoaded;
 
         // Load a banner ad.
-        AdRequest request = new AdRequest.Builder().Build();
-
-        
         this.bannerView.LoadAd(createAdRequest());
         
     }
@@ -131,9 +124,7 @@ public class AdsManager : MonoBehaviour
             return;
         }
         Debug.Log("RequestRewardBasedVideo");
-        string unitVideoId = Common.ADMOD_VIDEO_ID;
-
-        this.rewardBasedVideo.LoadAd(createAdRequest(), unitVideoId);
+        this.rewardBasedVideo.LoadAd(createAdRequest(), Common.ADMOD_VIDEO_ID);
     }
 
 
@@ -205,9 +196,8 @@ public class AdsManager : MonoBehaviour
         {
             return;
         }
-        string unitId = Common.ADMOD_INTERSTITIAL;
         // Create an interstitial.
-        this.interstitial = new InterstitialAd(unitId);
+        this.interstitial = new InterstitialAd(Common.ADMOD_INTERSTITIAL);
          // Load an interstitial ad.
         this.interstitial.LoadAd(createAdRequest());
     }

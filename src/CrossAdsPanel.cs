@@ -63,8 +63,7 @@ public class CrossAdsPanel : MonoBehaviour
             // The 1x1 size is a placeholder; LoadImage resizes the texture to the decoded image.
             Texture2D sprTexture = new Texture2D(1, 1);
             sprTexture.LoadImage(FileData);
-            Sprite s = Sprite.Create(sprTexture, new Rect(0, 0, sprTexture.width, sprTexture.height), new Vector2(0.5f, 0.5f));
-            return s;
+            return Sprite.Create(sprTexture, new Rect(0, 0, sprTexture.width, sprTexture.height), new Vector2(0.5f, 0.5f));
         }
         return null;
     }

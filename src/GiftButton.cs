@@ -95,8 +95,6 @@ public class GiftButton : MonoBehaviour
 
     private void UpdateTime()
     {
-        System.TimeSpan timeSpan = new System.TimeSpan();
-        long spanTicks = 0;
         long now = System.DateTime.Now.Ticks;
         if (nextTimeToClaim > now)
         {
@@ -108,7 +106,7 @@ public class GiftButton : MonoBehaviour
             return;
         }
 
-        spanTicks = nextTimeToClaim - now;
+        long spanTicks = nextTimeToClaim - now;
 
         // A wait longer than four hours means the clock moved backward, so the deadline is reset
         // to now plus four hours.
@@ -118,7 +116,7 @@ public class GiftButton : MonoBehaviour
             spanTicks = nextTimeToClaim - now;
         }
 
-        timeSpan = new System.TimeSpan(spanTicks);
+        System.TimeSpan timeSpan = new System.TimeSpan(spanTicks);
         // Hours wrap at 24 without days, which is fine here because the span is capped at four
         // hours.
         timeString = $"{timeSpan.Hours:D2}:{timeSpan.Minutes:D2}:{timeSpan.Seconds:D2}";

@@ -139,8 +139,7 @@ public class InputManager : MonoBehaviour
                 // including the state change below.
                 foreach (var touch in Input.touches)
                 {
-                    int Id = touch.fingerId;
-                    if (EventSystem.current.IsPointerOverGameObject(Id))
+                    if (EventSystem.current.IsPointerOverGameObject(touch.fingerId))
                     {
                         return;
                     }

@@ -54,9 +54,7 @@ public class LoadManager : MonoBehaviour {
 
     public IEnumerator DownLoadCrossAdsInfoTask()
     {
-        WWW www = null;
-
-        www = new WWW(Common.CROSS_ADS_INFO_URL);
+        WWW www = new WWW(Common.CROSS_ADS_INFO_URL);
         yield return www;
 
         // On a network error, nothing is written and the image is not fetched, so a previously
@@ -74,8 +72,7 @@ public class LoadManager : MonoBehaviour {
 
     IEnumerator DownloadCorssAdsImgTask()
     {
-        WWW www = null;
-        www = new WWW(imageUrl);
+        WWW www = new WWW(imageUrl);
         yield return www;
 
         if (www.error == null)

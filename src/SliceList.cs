@@ -50,8 +50,7 @@ public class SliceList : GridAdapter<GridParams, MyViewsHolder>
 
     protected override void UpdateCellViewsHolder(MyViewsHolder viewsHolder)
     {
-        int curID = viewsHolder.ItemIndex;
-        viewsHolder.buttonControl.SetView(curID);
+        viewsHolder.buttonControl.SetView(viewsHolder.ItemIndex);
     }
 
     public void SetEnableScrollRectUpdate(bool isEnable)
