@@ -12,7 +12,7 @@ public class Fading : MonoBehaviour
     int fadeDir = -1;
     public Texture2D fadeOutTexture;
 
-    private float preViousTimeScale;
+    private float previousTimeScale;
 
     //每一帧都需要调用这个方法进行淡入淡出
     void OnGUI()
@@ -48,7 +48,7 @@ public class Fading : MonoBehaviour
 
         // Time scale is forced to 1 during the fade so the wait and Time.deltaTime keep advancing
         // even when the game is paused; the old value is put back before the callback.
-        preViousTimeScale = Time.timeScale;
+        previousTimeScale = Time.timeScale;
         Time.timeScale = 1;
 
         StartCoroutine(FadeCoroutine (callback));
@@ -56,7 +56,7 @@ public class Fading : MonoBehaviour
 
     public void PlayFadeInEffect(FadeCallBackFucntion callback)
     {
-        preViousTimeScale = Time.timeScale;
+        previousTimeScale = Time.timeScale;
         Time.timeScale = 1;
 
         StartCoroutine(FadeInCoroutine(callback));
@@ -64,7 +64,7 @@ public class Fading : MonoBehaviour
 
     public void PlayFadeOutEffect(FadeCallBackFucntion callback)
     {
-        preViousTimeScale = Time.timeScale;
+        previousTimeScale = Time.timeScale;
         Time.timeScale = 1;
 
         StartCoroutine(FadeOutCoroutine(callback));
@@ -78,7 +78,7 @@ public class Fading : MonoBehaviour
         // callback can swap content behind the cover.
         BeginFade(-1);
 
-        Time.timeScale = preViousTimeScale;
+        Time.timeScale = previousTimeScale;
         if (callback != null)
         {
             callback();
@@ -90,7 +90,7 @@ public class Fading : MonoBehaviour
         float time = BeginFade(1);
         yield return new WaitForSeconds(time);
 
-        Time.timeScale = preViousTimeScale;
+        Time.timeScale = previousTimeScale;
         if (callback != null)
         {
             callback();
@@ -102,7 +102,7 @@ public class Fading : MonoBehaviour
         float time = BeginFade(-1);
         yield return new WaitForSeconds(time);
 
-        Time.timeScale = preViousTimeScale;
+        Time.timeScale = previousTimeScale;
         if (callback != null)
         {
             callback();

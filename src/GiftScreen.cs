@@ -96,7 +96,7 @@ public class GiftScreen : BaseScreen
         {
             Manager.UI.gamePlayScreen.giftBar.Hide();
         }
-        Manager.UI.mainMenuScreen.IsGalleyAlert = true;
+        Manager.UI.mainMenuScreen.IsGalleryAlert = true;
         if(isMainMenuGift)
         {
             Manager.Game.CallState(typeof(MainMenuState));

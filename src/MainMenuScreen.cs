@@ -29,7 +29,7 @@ public class MainMenuScreen : BaseScreen
 
     private bool isGalleryAlert;
 
-    public bool IsGalleyAlert
+    public bool IsGalleryAlert
     {
         get { return isGalleryAlert; }
         set { isGalleryAlert = value; }

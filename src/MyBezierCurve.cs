@@ -72,7 +72,7 @@ public class MyBezierCurve : MonoBehaviour
     /// </summary>
     IEnumerator MoveBezierCoroutine(MoveCallBackFucntion callBack)
     {
-        float starTime = Time.time;
+        float startTime = Time.time;
         float curPer = 0;
         // Starting a move clears a stop request, so StopMove only affects moves already running.
         isStopMove = false;
@@ -82,7 +82,7 @@ public class MyBezierCurve : MonoBehaviour
         while (curPer <= 1 && !isStopMove)
         {
             // Duration must be above zero; zero makes progress infinite or NaN on the first frame.
-            curPer = (Time.time - starTime) / Duration;
+            curPer = (Time.time - startTime) / Duration;
 
             gameObject.transform.position = Lerp(StartPoint, EndPoint, GetCurrentValue(curPer));
             yield return new WaitForEndOfFrame();
@@ -106,13 +106,13 @@ public class MyBezierCurve : MonoBehaviour
     /// </summary>
     IEnumerator MoveLinearCoroutine(MoveCallBackFucntion callBack)
     {
-        float starTime = Time.time;
+        float startTime = Time.time;
         float curPer = 0;
         isStopMove = false;
 
         while (curPer <= 1 && !isStopMove)
         {
-            curPer = (Time.time - starTime) / Duration;
+            curPer = (Time.time - startTime) / Duration;
 
             gameObject.transform.position = Lerp(StartPoint, EndPoint, curPer);
             yield return new WaitForEndOfFrame();

@@ -268,11 +268,11 @@ public class RotateButton : MonoBehaviour
     private System.Collections.IEnumerator DoFillTask(Image target, float from, float to, float duration,
         FillCompleteCallBack callBack)
     {
-        float starTime = Time.time;
+        float startTime = Time.time;
         float curPer = 0;
         while (curPer <= 1)
         {
-            curPer = (Time.time - starTime) / duration;
+            curPer = (Time.time - startTime) / duration;
             float curValue = Mathf.Lerp(from, to, curPer);
             target.fillAmount = curValue;
             yield return new WaitForEndOfFrame();

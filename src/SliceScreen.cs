@@ -99,7 +99,7 @@ public class SliceScreen : BaseScreen
     {
         SetState(true,true);
         gameObject.GetComponent<GraphicRaycaster>().enabled = true;
-        Manager.UI.mainMenuScreen.IsGalleyAlert = false;
+        Manager.UI.mainMenuScreen.IsGalleryAlert = false;
     }
 
     public void OnHideAniComplete()

@@ -40,7 +40,7 @@ public class MenuTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt(Common.PREF_LAST_SLICE_ID));
         Assert.Equal("GamePlayState", State);
         Assert.False(bar.gameObject.activeSelf);
-        Assert.True(Scene.ui.mainMenuScreen.IsGalleyAlert);
+        Assert.True(Scene.ui.mainMenuScreen.IsGalleryAlert);
     }
 
     [Fact]
@@ -108,12 +108,12 @@ public class MenuTests : GameTest
         Run(0.5f);
         Click("pause/home");
         Run(0.5f);
-        Scene.ui.mainMenuScreen.IsGalleyAlert = true;
+        Scene.ui.mainMenuScreen.IsGalleryAlert = true;
         Click("menu/gallery");
         Run(0.5f);
         SliceScreen gallery = Scene.ui.sliceScreen;
         Assert.Equal("2/20", gallery.indexText.text);
-        Assert.False(Scene.ui.mainMenuScreen.IsGalleyAlert);
+        Assert.False(Scene.ui.mainMenuScreen.IsGalleryAlert);
 
         Click("gallery/slice5");
         Run(0.3f);
