@@ -72,7 +72,7 @@ public class BaseController : MonoBehaviour, IPointerDownHandler
             // The delay lets the slice fade tween run before the score and clear effect show.
             Manager.Game.ExecuteDelay(0.3f, () => {
                 Manager.Map.BaseComplete(); 
-                SetPointImage(10);
+                SetPointImage(Common.BASE_CLEAR_SCORE);
                 Manager.Sound.PlaySound(Common.SOUND_ITEM.SINGLE_BLAST);
                 PlayClearEffect();
             });

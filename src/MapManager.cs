@@ -413,7 +413,7 @@ public class MapManager : MonoBehaviour
     int RotateID(int idFlag, int shiftPos)
     {
         int result = idFlag << shiftPos;
-        result = ((result & 4032) >> 6) | (result & 63);
+        result = ((result & 4032) >> Common.FULL_SLICES_SIZE) | (result & 63);
 
         return result;
     }

@@ -176,7 +176,7 @@ public class SpawnerController : MonoBehaviour, IPointerDownHandler
     public void ReturnHolder()
     {
         holder.GetComponent<HolderController>().ScaleFitSpawner();
-        holder.transform.DOMove(Manager.Map.spawnerCtrl.gameObject.transform.position, 0.15f);
+        holder.transform.DOMove(Manager.Map.spawnerCtrl.gameObject.transform.position, Common.SLICE_MOVE_TIME);
         Manager.Map.IsSpawning = false;
     }
 
@@ -223,7 +223,7 @@ public class SpawnerController : MonoBehaviour, IPointerDownHandler
     private int RotateID(int idFlag, int shiftPos)
     {
         int newID = idFlag << shiftPos;
-        newID = ((newID & 4032) >> 6) | (newID & 63);
+        newID = ((newID & 4032) >> Common.FULL_SLICES_SIZE) | (newID & 63);
         return newID;
     }
 
