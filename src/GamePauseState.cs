@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Purchasing;
 
 /// <summary>
 /// State that shows the pause screen on entry and hides it on exit; the screen itself pauses and

@@ -2,8 +2,6 @@ using UnityEngine;
 
 public class MainMenuState : BaseState
 {
-    public MainMenuState() { }
-    
     public override void OnActive()
     {
         // Hide the map before showing the menu so the map never draws behind the main menu screen.
