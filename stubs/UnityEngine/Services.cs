@@ -210,11 +210,12 @@ namespace UnityEngine
 
         public WWW(string url)
         {
+            // The request is made now, so it goes through the proxy set at this moment.
+            var client = new HttpClient(new HttpClientHandler { Proxy = HttpClient.DefaultProxy }) { Timeout = TimeSpan.FromSeconds(15) };
             task = Task.Run(async () =>
             {
                 try
                 {
-                    using var client = new HttpClient { Timeout = TimeSpan.FromSeconds(15) };
                     HttpResponseMessage response = await client.GetAsync(url);
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                     else bytes = await response.Content.ReadAsByteArrayAsync();
@@ -222,6 +223,10 @@ namespace UnityEngine
                 catch (Exception e)
                 {
                     error = e.Message;
+                }
+                finally
+                {
+                    client.Dispose();
                 }
             });
         }
