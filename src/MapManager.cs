@@ -149,9 +149,7 @@ public class MapManager : MonoBehaviour
     {
         for (int i = 0; i < baseSliceList.Length; i++)
         {
-            var tmpCtrl = baseSliceList[i].GetComponent<BaseController>();
-
-            if (tmpCtrl.idFlag != 0)
+            if (baseSliceList[i].GetComponent<BaseController>().idFlag != 0)
             {
                 return false;
             }
@@ -247,8 +245,7 @@ public class MapManager : MonoBehaviour
         bool isMergePosible = false;
         for (int i = 0; i < baseSliceList.Length; i++)
         {
-            var tmpCtrl = baseSliceList[i].GetComponent<BaseController>();
-            if (tmpCtrl.CheckCanMerge())
+            if (baseSliceList[i].GetComponent<BaseController>().CheckCanMerge())
             {
                 isMergePosible = true;
             }
@@ -267,8 +264,7 @@ public class MapManager : MonoBehaviour
             int curIdFlag = RotateID(spawnerCtrl.IdFlag, i);
             for (int j = 0; j < baseSliceList.Length; j++)
             {
-                var tmpCtrl = baseSliceList[j].GetComponent<BaseController>();
-                if (tmpCtrl.CheckCanMergeWithRotate(curIdFlag))
+                if (baseSliceList[j].GetComponent<BaseController>().CheckCanMergeWithRotate(curIdFlag))
                 {
                     isMergePosible = true;
                 }
@@ -287,8 +283,7 @@ public class MapManager : MonoBehaviour
         spawnerCtrl.ChangeSlice();
         for (int i = 0; i < baseSliceList.Length; i++)
         {
-            BaseController tmpCtrl = baseSliceList[i].GetComponent<BaseController>();
-            tmpCtrl.ChangeSprite(spawnerCtrl.SliceSprite);
+            baseSliceList[i].GetComponent<BaseController>().ChangeSprite(spawnerCtrl.SliceSprite);
         }
     }
 
@@ -330,8 +325,7 @@ public class MapManager : MonoBehaviour
         PlayerPrefs.SetInt(Common.PREF_IS_USED_VIDEO_KEY, 1);
         for (int i = 0; i < baseSliceList.Length; i++)
         {
-            var tmpCtrl = baseSliceList[i].GetComponent<BaseController>();
-            tmpCtrl.BlastVideo();
+            baseSliceList[i].GetComponent<BaseController>().BlastVideo();
         }
 
         SaveGame();

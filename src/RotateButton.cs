@@ -273,8 +273,7 @@ public class RotateButton : MonoBehaviour
         while (curPer <= 1)
         {
             curPer = (Time.time - startTime) / duration;
-            float curValue = Mathf.Lerp(from, to, curPer);
-            target.fillAmount = curValue;
+            target.fillAmount = Mathf.Lerp(from, to, curPer);
             yield return new WaitForEndOfFrame();
         }
 
